@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty utility class.
+/// </summary>
+public class Util
+{
+    public Util() {}
+}
