@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 
-using AdColony;
-
 public class AdManager : MonoBehaviour
 {
 	/// <summary>

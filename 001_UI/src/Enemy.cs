@@ -230,7 +230,7 @@ public class Enemy : MonoBehaviour
        
         Vector3 resultPos = Vector3.zero;
   
-        // Only an axis whose component is exactly 1 or -1 is used; SetLookDir truncates the
+        // Only an axis whose component is exactly 1 or -1 is used; SetLookDir rounds the
         // vectors to whole numbers so this test holds after a turn.
         if(CheckDirValid(rightDir.x))
         {
@@ -460,12 +460,11 @@ public class Enemy : MonoBehaviour
     void SetLookDir(Define.DIRECTION direction)
     {
         lookDir = gameObject.transform.forward;
-        // Casting to int truncates float noise such as 0.99999 to a whole axis value of 1, 0 or
-        // -1.
-        lookDir = new Vector3((int)lookDir.x,(int)lookDir.y,(int)lookDir.z);
+        // Rounding turns float noise such as 0.99999 into a whole axis value of 1, 0 or -1.
+        lookDir = new Vector3(Mathf.Round(lookDir.x),Mathf.Round(lookDir.y),Mathf.Round(lookDir.z));
 
         rightDir = gameObject.transform.right;
-        rightDir = new Vector3((int)rightDir.x, (int)rightDir.y, (int)rightDir.z);
+        rightDir = new Vector3(Mathf.Round(rightDir.x), Mathf.Round(rightDir.y), Mathf.Round(rightDir.z));
     }
 
     void OnUsedRoadCheckerEnter(Collider col, UsedRoadChecker.PARENT_TYPE parentType)

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-public class Player : PlayerBase
+public class Player : MonoBehaviourBase
 {
     public enum ANIMATION
     {
@@ -705,13 +705,12 @@ public class Player : PlayerBase
     void SetLookDir(Define.DIRECTION direction)
     {
         lookDir = gameObject.transform.forward;
-        // The float axes are truncated to -1, 0 or 1. After a 90 degree turn, forward is about
-        // (0.99999, 0, 0), which truncates to (0, 0, 0), and then neither axis passes
-        // CheckDirValid.
-        lookDir = new Vector3((int)lookDir.x, (int)lookDir.y, (int)lookDir.z);
+        // The float axes are rounded to -1, 0 or 1, so after a 90 degree turn a forward of about
+        // (0.99999, 0, 0) becomes (1, 0, 0) and passes CheckDirValid.
+        lookDir = new Vector3(Mathf.Round(lookDir.x), Mathf.Round(lookDir.y), Mathf.Round(lookDir.z));
 
         rightDir = gameObject.transform.right;
-        rightDir = new Vector3((int)rightDir.x, (int)rightDir.y, (int)rightDir.z);
+        rightDir = new Vector3(Mathf.Round(rightDir.x), Mathf.Round(rightDir.y), Mathf.Round(rightDir.z));
         DebugEx.LogError("lookDir : " + lookDir, true);
     }
 

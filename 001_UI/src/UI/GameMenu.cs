@@ -79,6 +79,11 @@ namespace UI {
 			UILabel itemLabel = transform.Find("Button_Item/Label").GetComponent<UILabel>();
 			itemLabel.text = Singleton<StringTable>.Instance[58];
 
+			// Setting
+			UIButton setting = transform.Find("Button_Setting").GetComponent<UIButton>();
+			UILabel settingLabel = transform.Find("Button_Setting/Label").GetComponent<UILabel>();
+			settingLabel.text = Singleton<StringTable>.Instance[28];
+
 
 			// 캐릭터 스토어로 이동
 			UIButton profile = transform.Find("Profile").GetComponent<UIButton>();
@@ -92,6 +97,7 @@ namespace UI {
 			EventDelegate.Add(start.onClick, OnStart);
 			EventDelegate.Add(sound.onClick, OnSound);
 			EventDelegate.Add(Item.onClick, OnItem);
+			EventDelegate.Add(setting.onClick, OnSetting);
 
 			// Text only change
 			SetBgmText();
@@ -171,6 +177,12 @@ namespace UI {
 			Singleton<UIManager>.Instance.OpenUI(DepthManager.EnumLayer.GamePopup, Target.ItemStore);
 
 			// 게임 메뉴 닫기
+			Singleton<UIManager>.Instance.CloseUI(Target.GameMenu);
+		}
+
+		void OnSetting() {
+			Sound.Manager.Play(Sound.Effect.Button);
+			Singleton<UIManager>.Instance.OpenUI(DepthManager.EnumLayer.View, Target.Setting);
 			Singleton<UIManager>.Instance.CloseUI(Target.GameMenu);
 		}
 

@@ -112,9 +112,7 @@ namespace UI {
 			// 벨류에 데이터 값 출력을 위해 로드
 			// 0 속도, 1 코인,
 			_savedData = new int[(int)EnumSavedData.MAX];
-			// The speed slot is filled from the invincible-time getter, the same source as the
-			// time slot.
-			_savedData[(int)EnumSavedData.SPEED] = Singleton<PlayerManager>.Instance.GetStatInvincibleTime();
+			_savedData[(int)EnumSavedData.SPEED] = Singleton<PlayerManager>.Instance.GetStatInvincibleSpeed();
 			_savedData[(int)EnumSavedData.COIN] = Singleton<PlayerManager>.Instance.GetStatCoin();
 			_savedData[(int)EnumSavedData.TIME] = Singleton<PlayerManager>.Instance.GetStatInvincibleTime();
 

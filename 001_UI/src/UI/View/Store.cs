@@ -1,6 +1,7 @@
 using UnityEngine;
 using UI.Message;
 using UI.Popup;
+using MsgBoxData = UI.MsgBox.Data;
 
 namespace UI.View
 {

@@ -32,7 +32,7 @@ namespace UI.View
 
         private void OnMenu(Telegram t)
         {
-            Singleton<global::UIManager>.Instance.OpenUI(DepthManager.EnumLayer.View, global::Target.GameMenu);
+            Singleton<UIManager>.Instance.OpenUI(DepthManager.EnumLayer.View, Target.GameMenu);
         }
 
         [System.Obsolete("Popup TEST, Not used anymore.", false)]

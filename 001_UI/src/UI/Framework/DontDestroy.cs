@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace UI.Framework {
+	/// <summary>
+	/// Keeps its object across scene loads.
+	/// </summary>
+	public class DontDestroy : MonoBehaviour {
+		void Awake() {
+			DontDestroyOnLoad(gameObject);
+		}
+	}
+}

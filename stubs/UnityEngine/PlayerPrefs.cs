@@ -1,0 +1,51 @@
+// Stand-in for Unity's PlayerPrefs: a JSON file (PlayerPrefs.json) under persistentDataPath, written on every change.
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+	public static class PlayerPrefs
+	{
+		internal static Dictionary<string, string> values;
+
+		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
+
+		static Dictionary<string, string> Values
+		{
+			get
+			{
+				if (values == null)
+					values = File.Exists(FilePath)
+						? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath))
+						: new Dictionary<string, string>();
+				return values;
+			}
+		}
+
+		static void Set(string key, string value)
+		{
+			Values[key] = value;
+			Save();
+		}
+
+		static string Get(string key) { string v; return Values.TryGetValue(key, out v) ? v : null; }
+
+		public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
+		public static int GetInt(string key, int defaultValue = 0) { string v = Get(key); return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture); }
+		public static void SetFloat(string key, float value) { Set(key, value.ToString("R", CultureInfo.InvariantCulture)); }
+		public static float GetFloat(string key, float defaultValue = 0) { string v = Get(key); return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture); }
+		public static void SetString(string key, string value) { Set(key, value); }
+		public static string GetString(string key, string defaultValue = "") { return Get(key) ?? defaultValue; }
+		public static bool HasKey(string key) { return Values.ContainsKey(key); }
+		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
+		public static void DeleteAll() { Values.Clear(); Save(); }
+
+		public static void Save()
+		{
+			Directory.CreateDirectory(Application.persistentDataPath);
+			File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
+		}
+	}
+}
