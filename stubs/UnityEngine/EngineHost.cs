@@ -214,7 +214,7 @@ namespace UnityEngine
 				if (c.done || c.owner.destroyed) { coroutines.Remove(c); continue; }
 				if ((c.wait is WaitForEndOfFrame) != endOfFrame || (!endOfFrame && c.frame == Time.frameCount)) continue;
 				if (c.wait is WaitForSeconds && Time.time < c.until) continue;
-				if (c.wait is WWW && !((WWW)c.wait).isDone) continue;
+				if (c.wait is WWW) ((WWW)c.wait).Finish();
 				if (c.wait is Coroutine && !((Coroutine)c.wait).done) continue;
 				Step(c);
 			}

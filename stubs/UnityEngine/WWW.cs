@@ -25,6 +25,9 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Blocks until the answer is in, so a coroutine waiting on it resumes on the next frame whatever the network's speed.</summary>
+		internal void Finish() { ((IAsyncResult)request).AsyncWaitHandle.WaitOne(); }
+
 		public bool isDone { get { return request.IsCompleted; } }
 		public string error { get { return request.IsFaulted ? request.Exception.GetBaseException().Message : null; } }
 		public string text { get { return request.IsCompletedSuccessfully ? request.Result : ""; } }
