@@ -30,17 +30,24 @@ namespace Scene
 			else
 			{
 				UI.UIManager.Instance.OpenUIHUD(UI.DepthManager.EnumLayer.View, UI.Target.GameHUD);
-				StartCoroutine(CoStartGame());
 			}
+			StartCoroutine(CoEnter());
 		}
 
-		private IEnumerator CoStartGame()
+		/// <summary>
+		/// GameController and MapManager listen from their own Start, so the scene is announced a
+		/// frame later, and a run starts after the map is made.
+		/// </summary>
+		private IEnumerator CoEnter()
 		{
-			// GameController.instance is set in its own Start, so the run starts a frame later.
 			yield return null;
 
-			GameController.RequestStartGame(UI.GameMode._MODE);
-			_OnGame();
+			Manager._OnEnterScene(Type.Ingame);
+			if (EnumState.Game == _curState)
+			{
+				GameController.RequestStartGame(UI.GameMode._MODE);
+				_OnGame();
+			}
 		}
 	}
 }
