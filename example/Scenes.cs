@@ -22,8 +22,9 @@ public static class Scenes
 	{
 		if (VersionController.Instance == null)
 			new GameObject("VersionController").AddComponent<VersionController>().buildVersion = 1f;
-		// The ad manager makes its own object on first use and keeps it across scenes.
+		// The ad manager makes its own object on first use; it and the debug helpers stay across scenes.
 		AdManager ads = AdManager.Instance;
+		if (GameObject.Find("DebugManager") == null) Place("Scene/DebugManager");
 		new GameObject("Logo").AddComponent<Scene.Logo>();
 	}
 
@@ -38,8 +39,9 @@ public static class Scenes
 
 	static void BuildIngame()
 	{
+		// The enemy first: on a continue it reads the runner's road before the map moves it.
+		Place("Scene/Enemy");
 		Place("Scene/Ingame");
 		Place("Scene/Player");
-		Place("Scene/Enemy");
 	}
 }

@@ -115,4 +115,23 @@ public class ScreenTests
 		Assert.Equal("Main", Application.loadedLevelName);
 		Assert.Equal("시작", Game.Text("SceneUI_View_Main/ViewMainMenu/ViewMainMenuBtnLayout/ImageLabelButton_Start/Label"));
 	}
+
+	[Theory]
+	[InlineData("Button_Review")]
+	[InlineData("Button_Invite")]
+	public void ARewardButtonAsksThenGrantsGoldOnceOnTheReturnAndOfflineSaysSo(string button)
+	{
+		Game.ToLobby();
+		// The invite button is shown only in Korean.
+		Singleton<PlayerManager>.Instance._CurLanguage = PlayerManager.Language.Korean;
+		Game.Play("touch " + Lobby + "/Button_Menu", "net off", "touch " + Menu + "/" + button);
+		Assert.NotNull(GameObject.Find("SceneUI_Popup_Game/UIMsgBox/Label_Text"));
+		Game.Play("touch SceneUI_Popup_Game/UIMsgBox/Button_Click", "net on", "touch " + Menu + "/" + button);
+		Assert.NotNull(GameObject.Find("SceneUI_MsgBox/UIMsgBox/Button_Click"));
+		Game.Play("touch SceneUI_MsgBox/UIMsgBox/Button_Click", "focus off", "focus on", "wait 0.1");
+		Assert.Equal(1000, Singleton<PlayerManager>.Instance.GetGold());
+		Assert.Equal("1000", Game.Text(Menu + "/Profile/Label_Gold"));
+		Game.Play("touch " + Menu + "/" + button, "focus off", "focus on", "wait 0.1");
+		Assert.Equal(1000, Singleton<PlayerManager>.Instance.GetGold());
+	}
 }

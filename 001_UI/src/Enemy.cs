@@ -482,7 +482,7 @@ public class Enemy : MonoBehaviour
     void OnPlayerResetPos(Vector3 resetBackPos)
     {
         // Follows the player's origin shift so the distance between them is kept.
-        transform.localPosition -= resetBackPos;
+        transform.localPosition += resetBackPos;
     }
 
     void OnContinueGame()
