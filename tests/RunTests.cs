@@ -34,7 +34,7 @@ public class RunTests
 		}
 	}
 
-	static readonly int[] Empty = { 100, 0, 100, 0, 0 }, Corners = { 0, 100, 100, 0, 0 }, Barricades = { 100, 0, 0, 100, 0 }, Coins = { 100, 0, 0, 0, 100 };
+	public static readonly int[] Empty = { 100, 0, 100, 0, 0 }, Corners = { 0, 100, 100, 0, 0 }, Barricades = { 100, 0, 0, 100, 0 }, Coins = { 100, 0, 0, 0, 100 };
 
 	static void RunUntil(Func<bool> done, float seconds = 20f)
 	{

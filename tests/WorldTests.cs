@@ -1,0 +1,49 @@
+using UnityEngine;
+using Xunit;
+
+public class WorldTests
+{
+	[Fact]
+	public void StartObjectsHideAndTheSceneryFollowsTheRunnerPastTheirDistances()
+	{
+		RunTests.ToRun(0, null, RunTests.Empty);
+		Assert.NotNull(GameObject.Find("Ingame/StartObjects/StartGate"));
+		Game.Play("wait 2.5");
+		Assert.True(Player.moveDistance > 30f);
+		Assert.Null(GameObject.Find("Ingame/StartObjects/StartGate"));
+		Vector3 scenery = GameObject.Find("Ingame/Environment").transform.localPosition;
+		Assert.Equal(Player.staticTrans.localPosition.z, scenery.z, 1);
+	}
+
+	[Fact]
+	public void AnArrowKeyMovesTheCurveOffsetForEveryRoadOldAndNew()
+	{
+		RunTests.ToRun(0);
+		Vector2 heard = new Vector2(0, 0);
+		CurveController.onOffsetChanged += o => heard = o;
+		Game.Play("key LeftArrow", "key LeftArrow", "key UpArrow");
+		Assert.Equal(new Vector2(-2, 1), CurveController.mOffset);
+		Assert.Equal(CurveController.mOffset, heard);
+	}
+
+	[Theory]
+	[InlineData(0, true)]
+	[InlineData(1, false)]
+	public void TheEnemyFiresInClassicButNotInTheMaze(int mode, bool fires)
+	{
+		RunTests.ToRun(mode, null, RunTests.Empty);
+		Player.instance.isInvincible = true;
+		string printed = Game.Play("wait 15");
+		Assert.Equal(fires, printed.Contains("Sound: play Corki_Bullet"));
+	}
+
+	[Fact]
+	public void TheDebugManagerReportsTheSceneAndSpeedAndStaysAcrossScenes()
+	{
+		RunTests.ToRun(0);
+		Game.Play("touch SceneUI_View/GameHUD/Pause/PauseBtn/ImageLabelButton_Pause", "wait 0.1");
+		DebugManager debug = Game.Find<DebugManager>("DebugManager");
+		Assert.Equal("Ingame", debug.sceneName);
+		Assert.Equal(0f, debug.speed);
+	}
+}
