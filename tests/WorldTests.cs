@@ -46,4 +46,17 @@ public class WorldTests
 		Assert.Equal("Ingame", debug.sceneName);
 		Assert.Equal(0f, debug.speed);
 	}
+
+	[Fact]
+	public void TheStageAdvancesAndTimeSpeedsUpWithDistance()
+	{
+		RunTests.ToRun(1, null, RunTests.Empty);
+		Assert.StartsWith("1_", GameObject.Find("Ingame/MapManager/CreatedRoad").transform.GetChild(0).name);
+		for (int i = 0; i < 60 && Player.moveDistance < 520f; i++) Game.Play("wait 1");
+		Assert.Equal(GameController.STATE.PLAY, GameController.state);
+		Assert.Equal(1.1f, Time.timeScale, 3);
+		bool stage2 = false;
+		foreach (Transform road in GameObject.Find("Ingame/MapManager/CreatedRoad").transform) stage2 |= road.name.StartsWith("2_");
+		Assert.True(stage2);
+	}
 }
