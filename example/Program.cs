@@ -54,7 +54,6 @@ public static class Program
 			case "net": EngineHost.Internet = arg == "on"; break;
 			case "wait": Run(Mathf.Max(1, Mathf.RoundToInt(float.Parse(arg, CultureInfo.InvariantCulture) / FRAME))); break;
 			case "screen": PrintScreen(); break;
-			case "dbg": foreach (var r in EngineHost.Roots) Console.WriteLine("root " + r.name + " active=" + r.activeSelf + " " + string.Join(",", r.GetComponents<Component>().Select(c => c.GetType().Name))); break;
 			default: Console.WriteLine("unknown command: " + words[0]); break;
 		}
 	}
