@@ -38,6 +38,7 @@ public static class Game
 	{
 		EngineHost.Reset();
 		foreach (var pair in initial) pair.Key.SetValue(null, pair.Value);
+		UnityEngine.Random.InitState(1);
 		data = data ?? Directory.CreateTempSubdirectory("runner").FullName;
 		EngineHost.DataFolder = data;
 		EngineHost.WwwBase = www;

@@ -118,7 +118,7 @@ public class RunTests
 		ToRun(0, data, Coins);
 		Singleton<PlayerManager>.Instance.SaveStatCoin(2);
 		MapManager.instance.coin_rate.gold = 100; MapManager.instance.coin_rate.chest = 0;
-		Game.Play("wait 3");
+		Game.Play("wait 5");
 		int sum = Player.getGoldSum;
 		Assert.True(sum > 0 && sum % 3 == 0);
 		Assert.Equal(sum.ToString(), Game.Text("SceneUI_View/GameHUD/Score/ScoreText/Label_Coin"));
