@@ -18,7 +18,10 @@ namespace UnityEngine
 			get
 			{
 				for (Transform t = transform; t != null; t = t.parent)
-					if (t.GetComponent<Rigidbody>() != null) return t.GetComponent<Rigidbody>();
+				{
+					Rigidbody body = t.GetComponent<Rigidbody>();
+					if (body != null) return body;
+				}
 				return null;
 			}
 		}
@@ -152,12 +155,16 @@ namespace UnityEngine
 			foreach (Rigidbody r in EngineHost.objects.Where(g => g.live).SelectMany(g => g.components.OfType<Rigidbody>()).ToArray())
 				r.Step(Time.deltaTime);
 			Collider[] all = All();
+			// Each collider's box and body once a step, not once a pair.
+			Bounds[] box = all.Select(c => c.bounds).ToArray();
+			Rigidbody[] body = all.Select(c => c.attachedRigidbody).ToArray();
 			var now = new HashSet<Tuple<Collider, Collider>>();
-			foreach (Collider a in all.Where(c => c.attachedRigidbody != null))
-				foreach (Collider b in all)
-					if (a != b && (a.isTrigger || b.isTrigger) && a.attachedRigidbody != b.attachedRigidbody
-						&& !now.Contains(Tuple.Create(b, a)) && Touch(a.bounds, b.bounds))
-						now.Add(Tuple.Create(a, b));
+			for (int i = 0; i < all.Length; i++)
+				if (body[i] != null)
+					for (int j = 0; j < all.Length; j++)
+						if (i != j && (all[i].isTrigger || all[j].isTrigger) && body[i] != body[j]
+							&& !now.Contains(Tuple.Create(all[j], all[i])) && Touch(box[i], box[j]))
+							now.Add(Tuple.Create(all[i], all[j]));
 			foreach (var p in now.Where(p => !touching.Contains(p)).ToArray()) Tell(p, "OnTriggerEnter");
 			foreach (var p in touching.Where(p => !now.Contains(p) && p.Item1.Active && p.Item2.Active).ToArray()) Tell(p, "OnTriggerExit");
 			touching.Clear();
