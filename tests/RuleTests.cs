@@ -113,7 +113,7 @@ public class RuleTests
 		return go;
 	}
 
-	// A Score entity with its ScoreText layout (two labels, a button, an unknown and a plain child),
+	// A Score entity with its ScoreText layout (two labels, two buttons, an unknown and a plain child),
 	// a second ScoreText and a child with no layout class.
 	static UI.View.Score BuildScore()
 	{
@@ -122,6 +122,7 @@ public class RuleTests
 		Child(text, "Label_Dist").AddComponent<UILabel>();
 		Child(text, "Label_Coin").AddComponent<UILabel>();
 		Child(text, "Button_Ok").AddComponent<UIButton>();
+		Child(text, "ButtonAni_Play").AddComponent<UIButton>();
 		Child(text, "Nothing_Here");
 		Child(text, "Plain");
 		Child(root, "ScoreText");
@@ -142,10 +143,23 @@ public class RuleTests
 		Assert.Null(root.GetChild(2).GetComponent<UILayout>());
 		Assert.Same(root.GetChild(0).GetChild(2).GetComponent<UIButton>(), layout.GetWidget<UIObjectButton>("Button_Ok").Button);
 		Assert.Null(layout.GetWidget<UIObjectButton>("Label_Dist"));
+		Assert.NotNull(layout.GetWidget<UIObjectButtonAnimation>("ButtonAni_Play"));
 		Assert.Null(layout.GetWidget<UIObject>("Nothing_Here"));
 		Assert.Null(layout.GetWidget<UIObject>("Plain"));
 		layout.SetCoinCount(12);
 		Assert.Equal("12", root.GetChild(0).GetChild(1).GetComponent<UILabel>().text);
+	}
+
+	[Fact]
+	public void AnAttributeReportsEachChangeFromItsFirstValueOnButNotARepeat()
+	{
+		Attribute<string> name = new Attribute<string>();
+		var heard = new List<string>();
+		name.AddListener((pre, cur) => heard.Add(pre + ">" + cur));
+		name.SetValue("a");
+		name.SetValue("a");
+		name.SetValue("b");
+		Assert.Equal(new[] { ">a", "a>b" }, heard);
 	}
 
 	[Fact]
@@ -185,6 +199,12 @@ public class RuleTests
 	{
 		Game.Start();
 		Assert.Equal(1, Count(Game.Play("wait 0.5"), "Ad: banner shown"));
+		// Main also readies the video without reward and the interstitials, each shown one loaded anew.
+		bool? finished = null;
+		AdManager.Instance.onVideoFinished = shown => finished = shown;
+		string ads = Played(() => { AdManager.Instance.ShowNonRewardVideoAd(); AdmobManager.Instance.Showinterstitial(); AdmobManager.Instance.Showinterstitial(); });
+		Assert.True(finished);
+		Assert.Equal(2, Count(ads, "Ad: interstitial shown"));
 		Game.Play("touch SceneUI_View_Main/ViewMainMenu/ViewMainMenuBtnLayout/ImageLabelButton_Start", "wait 0.1");
 		Singleton<PlayerManager>.Instance.SaveTalk(true);
 		string run = Game.Play("touch SceneUI_View/LobbyMenu/Button_Start", "touch SceneUI_View/GameMode/Button_Mode0", "wait 1.2");

@@ -19,22 +19,22 @@ public class RunTests
 	}
 
 	// Rates of the roads made from now on, in the map's inspector values and in every mode:
-	// front, left corner, then empty, barricade, coin.
+	// front, left corner, then empty, barricade, coin, and the right corner if given.
 	static void Roads(params int[] rate)
 	{
 		MapManager map = ((GameObject)Resources.Load("Scene/Ingame")).transform.Find("MapManager").GetComponent<MapManager>();
 		if (MapManager.instance != null) map = MapManager.instance;
-		map.roadApearRate.frontRoadRate = rate[0]; map.roadApearRate.leftRoadRate = rate[1]; map.roadApearRate.rightRoadRate = 0;
+		map.roadApearRate.frontRoadRate = rate[0]; map.roadApearRate.leftRoadRate = rate[1]; map.roadApearRate.rightRoadRate = rate.Length > 5 ? rate[5] : 0;
 		map.roadComponentApearRate.emptyRoad = rate[2]; map.roadComponentApearRate.barricade = rate[3]; map.roadComponentApearRate.coin = rate[4];
 		for (int id = 1; id <= 3; id++)
 		{
 			ModeData mode = Singleton<ModeTable>.Instance.GetModeData(id);
-			mode.roadTypeRate.front = rate[0]; mode.roadTypeRate.corner_left = rate[1]; mode.roadTypeRate.corner_right = 0;
+			mode.roadTypeRate.front = rate[0]; mode.roadTypeRate.corner_left = rate[1]; mode.roadTypeRate.corner_right = rate.Length > 5 ? rate[5] : 0;
 			mode.roadComponentRate.emptyRoad = rate[2]; mode.roadComponentRate.barricade = rate[3]; mode.roadComponentRate.coin = rate[4];
 		}
 	}
 
-	public static readonly int[] Empty = { 100, 0, 100, 0, 0 }, Corners = { 0, 100, 100, 0, 0 }, Barricades = { 100, 0, 0, 100, 0 }, Coins = { 100, 0, 0, 0, 100 };
+	public static readonly int[] Empty = { 100, 0, 100, 0, 0 }, Corners = { 0, 100, 100, 0, 0 }, Barricades = { 100, 0, 0, 100, 0 }, Coins = { 100, 0, 0, 0, 100 }, RightCorners = { 0, 0, 100, 0, 0, 100 };
 
 	static void RunUntil(Func<bool> done, float seconds = 20f)
 	{
@@ -80,13 +80,26 @@ public class RunTests
 		RunUntil(() => Player.lookDir.x < -0.5f || GameController.state != GameController.STATE.PLAY, 10f);
 		Assert.Equal(GameController.STATE.DIE, GameController.state);
 		Assert.Equal(Player.DIE_TYPE.FALL, GameController.lastDieType);
+		// A map made again starts straight ahead, whatever the last one turned.
+		MapManager.instance.InitMap();
+		Assert.Equal(new Vector3(0, 0, 1), GameObject.Find("Ingame/MapManager/CreatedRoad/1_Road_Front1_1").transform.forward);
 
 		ToRun(1, null, Corners);
 		RunUntil(() => { Game.Play("swipe left"); return Player.lookDir.x < -0.5f || GameController.state != GameController.STATE.PLAY; }, 10f);
 		Assert.Equal(new Vector3(-1, 0, 0), Player.lookDir);
+		Assert.Equal(new Vector3(-1, 0, 0), Game.Find<Enemy>("Enemy").lookDir);
 		float distance = Player.moveDistance;
 		Game.Play("swipe right", "wait 1");
 		Assert.True(Player.moveDistance > distance + 5f);
+
+		// Turned right (the right side along -z), a tilt to the right still stops at the right fence.
+		ToRun(1, null, RightCorners);
+		RunUntil(() => { Game.Play("swipe right"); return Player.lookDir.x > 0.5f || GameController.state != GameController.STATE.PLAY; }, 10f);
+		Player.instance.sideMoveLimit = 3f;
+		Game.Play("tilt 1", "wait 2");
+		Vector3 side = Player.instance.transform.position - Player.scriptLastEnterRoad.transform.position;
+		Assert.Equal(GameController.STATE.PLAY, GameController.state);
+		Assert.InRange(side.x * Player.rightDir.x + side.z * Player.rightDir.z, 1.5f, 2.5f);
 	}
 
 	[Fact]
@@ -95,6 +108,7 @@ public class RunTests
 		ToRun(0, null, Barricades);
 		RunUntil(() => GameController.state != GameController.STATE.PLAY);
 		Assert.Equal(Player.DIE_TYPE.BARRICADE, GameController.lastDieType);
+		Game.Play("focus off", "focus on");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.NotNull(GameObject.Find(Die + "/Button_Retry"));
 
@@ -145,7 +159,7 @@ public class RunTests
 	public void ThePauseMenuStopsTimeAndItsButtonsResumeRetryOrLeave()
 	{
 		ToRun(0);
-		Game.Play("touch SceneUI_View/GameHUD/Pause/PauseBtn/ImageLabelButton_Pause");
+		Game.Play("touch SceneUI_View/GameHUD/Pause/PauseBtn/ImageLabelButton_Pause", "focus off", "focus on");
 		Assert.Equal(0f, Time.timeScale);
 		float distance = Player.moveDistance;
 		Game.Play("wait 1");
@@ -162,7 +176,11 @@ public class RunTests
 	[Fact]
 	public void TheSkillButtonWithAFullGaugeMakesTheRunnerInvincible()
 	{
-		ToRun(0);
+		// The skill table is read the same on a phone whose decimal separator is a comma.
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try { ToRun(0); Assert.Equal(0.5f, Singleton<Table.Skill>.Instance.Find(0)._DurationPerEnchant); }
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
 		Game.Play("touch SceneUI_View/GameHUD/Button_Skill");
 		Assert.False(Player.instance.isInvincible);
 		Player.onPlayerGetSkillGold(Player.MAX_SKILL_GOLD_STORAGE);

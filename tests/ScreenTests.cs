@@ -87,6 +87,11 @@ public class ScreenTests
 		Assert.Equal(gold, Singleton<PlayerManager>.Instance.GetGold());
 		Assert.Equal(5, Singleton<PlayerManager>.Instance.GetStatInvincibleSpeed());
 		Assert.Equal(1, Singleton<PlayerManager>.Instance.GetStatCoin());
+		// Opened again, the store shows the saved levels, with no message box for the top one.
+		Game.Play("touch " + Lobby + "/Button_Menu", "touch " + Menu + "/Button_Item");
+		Assert.Equal("5", Game.Text(Store + "/StatSpeed/Label_Value"));
+		Assert.Equal("1", Game.Text(Store + "/StatTime/Label_Value"));
+		Assert.False(Shown("SceneUI_Popup_Game/UIMsgBox"));
 	}
 
 	[Fact]
@@ -105,10 +110,11 @@ public class ScreenTests
 	{
 		Game.ToLobby();
 		Game.Play("touch " + Lobby + "/Button_Menu", "touch " + Menu + "/Button_Setting");
-		Game.Play("touch SceneUI_View/Setting/Button_Cancel");
-		Assert.True(Shown(Menu) && !Shown("SceneUI_View/Setting"));
-		Game.Play("touch " + Menu + "/Button_Setting");
 		string korean = Game.Find<UIPopupList>("SceneUI_View/Setting/Language/PopupList").items[1];
+		Game.Play("pick SceneUI_View/Setting/Language/PopupList = " + korean, "touch SceneUI_View/Setting/Button_Cancel");
+		Assert.True(Shown(Menu) && !Shown("SceneUI_View/Setting"));
+		Assert.Equal(PlayerManager.Language.English, Singleton<PlayerManager>.Instance._CurLanguage);
+		Game.Play("touch " + Menu + "/Button_Setting");
 		Game.Play("pick SceneUI_View/Setting/Language/PopupList = " + korean, "touch SceneUI_View/Setting/Button_Apply");
 		Game.Play("touch SceneUI_Popup_Game/UIMsgBox/Button_Click", "wait 0.5");
 		Assert.Equal(PlayerManager.Language.Korean, Singleton<PlayerManager>.Instance._CurLanguage);

@@ -70,4 +70,23 @@ public class StartTests
 		Assert.Equal("Ingame", Application.loadedLevelName);
 		Assert.NotNull(GameObject.Find("SceneUI_View/LobbyMenu"));
 	}
+
+	[Fact]
+	public void TheStoreListKeepsTheSelectedRowAndASortedListKeepsToItsCap()
+	{
+		Game.Start();
+		Game.Play("wait 0.5");
+		Singleton<UI.View.Manager>.Instance.ChangeView(UI.View.Manager.Type.ItemStore);
+		UIObjectListBox list = Game.Find<UI.View.StoreItemListLayout>("SceneUI_View_ItemStore/Store/StoreItemListLayout")
+			.GetWidget<UIObjectListBoxForStoreItem>("ListBoxForStoreItem_List");
+		Assert.Equal(3, list.Count);
+		list.SetCurSel(2);
+		UIObjectListBox.UIItemData selected = list.GetCurSelAsItemData();
+		list.Remove(0, true);
+		Assert.Same(selected, list.GetCurSelAsItemData());
+		list.AddItem(2, true);
+		list.Sort = UIObjectListBox.SortType.Ascending;
+		list.MaxItemCount = 1;
+		Assert.Equal(1, list.Count);
+	}
 }

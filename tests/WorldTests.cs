@@ -7,12 +7,14 @@ public class WorldTests
 	public void StartObjectsHideAndTheSceneryFollowsTheRunnerPastTheirDistances()
 	{
 		RunTests.ToRun(0, null, RunTests.Empty);
+		GameObject.Find("Ingame/Environment").transform.localPosition = new Vector3(0, 2, 0);
 		Assert.NotNull(GameObject.Find("Ingame/StartObjects/StartGate"));
 		Game.Play("wait 2.5");
 		Assert.True(Player.moveDistance > 30f);
 		Assert.Null(GameObject.Find("Ingame/StartObjects/StartGate"));
 		Vector3 scenery = GameObject.Find("Ingame/Environment").transform.localPosition;
 		Assert.Equal(Player.staticTrans.localPosition.z, scenery.z, 1);
+		Assert.Equal(2f, scenery.y);
 	}
 
 	[Fact]
@@ -33,8 +35,11 @@ public class WorldTests
 	{
 		RunTests.ToRun(mode, null, RunTests.Empty);
 		Player.instance.isInvincible = true;
-		string printed = Game.Play("wait 15");
+		// The first attack waits out the start delay (20 s), then the 2.5 s wind-up.
+		string printed = Game.Play("wait 24");
 		Assert.Equal(fires, printed.Contains("Sound: play Corki_Bullet"));
+		// After the shot the enemy runs on.
+		Assert.True(Game.Find<Enemy>("Enemy").ani.IsPlaying("Run"));
 	}
 
 	[Fact]

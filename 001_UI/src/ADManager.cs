@@ -46,12 +46,14 @@ public class AdManager : MonoBehaviour
 	
 	public void Init()
 	{
-		// Repeated calls load the banner, interstitial and reward ads only once.
+		// Repeated calls load the banner, interstitial and video ads only once.
 		if (isInit) return;
 		
 		AdmobManager.Instance.LoadBanner();
 		AdmobManager.Instance.LoadInterstitial();
 		
+		// The reward manager's Init comes second, so its availability and start hooks stay set.
+		AdColonyNonRewardVideoAdManager.Instance.Init();
 		AdColonyRewardVideoAdManager.Instance.Init();
 		
 		isInit = true;

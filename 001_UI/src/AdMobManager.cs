@@ -93,6 +93,8 @@ public class AdmobManager {
         }
         else if ( interstitialAd.IsLoaded() ) {
             interstitialAd.Show();
+            // A shown interstitial is used up, so the next one is loaded now.
+            LoadInterstitial();
         }
     }
 

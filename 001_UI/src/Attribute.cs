@@ -36,8 +36,8 @@ public class Attribute<T>
 	
 	public void SetValue(T newVal)
 	{		
-        // Equals is called on curVal, so for reference types curVal must be non-null here.
-        if (curVal.Equals(newVal))
+        // The default comparer also takes a null curVal, as a reference type starts.
+        if (EqualityComparer<T>.Default.Equals(curVal, newVal))
         {
             return;
         }

@@ -51,9 +51,9 @@ public class CSVReader
 
         _rows = ManufactureRows(text.Split('\n'));
         // After filtering, row 0 is the title row, so data rows are numbered from 1 and Find
-        // expects those numbers. Empty titles are dropped, which shifts later titles left against
-        // their cells.
-        _titles = RemoveNullString(_rows[0].Split(','));
+        // expects those numbers. Empty titles keep their place, so each title stays paired with
+        // its own cell, and their cells are skipped.
+        _titles = new List<string>(_rows[0].Split(','));
 
         for (int i = 1; i < _rows.Count; ++i)
         {
@@ -62,7 +62,7 @@ public class CSVReader
             string[] cells = _rows[i].Split(',');
             for (int j = 0; j < _titles.Count; ++j)
             {
-                if (_skipCommentColumn == _titles[j].ToLower()) continue;
+                if (_titles[j].Length == 0 || _skipCommentColumn == _titles[j].ToLower()) continue;
                 // With a repeated title, only the first column's value is kept.
                 if (_dic.ContainsKey(new Key(i, _titles[j]))) continue;
                 _dic.Add(new Key(i, _titles[j]), cells[j]);

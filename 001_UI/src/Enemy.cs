@@ -43,6 +43,7 @@ public class Enemy : MonoBehaviour
     public ANIMATION aniState = ANIMATION.NONE;
     public Animation ani;
     public float lastAttackTime;
+    private bool isAttacked;
     private Road scriptLastEnterRoad;
     public int playerWaitRoadTerm;
 
@@ -298,10 +299,9 @@ public class Enemy : MonoBehaviour
         if (GameController.staticGameMode != Define.GAME_MODE.CLASSIC && GameController.staticGameMode != Define.GAME_MODE.SPEED_RACER)
             return;
 
-		// Either the long start delay or the shorter cooldown since the last attack unlocks an
-		// attack, e.g. with 20 and 10 the second wait becomes the limit once the first attack has
-		// fired.
-		if (attackStartTime + lastAttackTime <= Time.time || lastAttackTime + attackCoolTime <= Time.time)
+		// The long start delay unlocks the first attack and the shorter cooldown each later one,
+		// e.g. with 20 and 10 the first comes 20 s after the start, then one every 10 s.
+		if ((isAttacked ? attackCoolTime : attackStartTime) + lastAttackTime <= Time.time)
 		{
 			// Returns only when both the x and z components differ, meaning the player is on a
 			// different line from the enemy.
@@ -325,6 +325,7 @@ public class Enemy : MonoBehaviour
             DoAttackReady();
 			// Stamped when the wind-up starts, not when the bullet spawns 2.5 s later.
 			lastAttackTime = Time.time;
+			isAttacked = true;
 		}
         #endregion
     }
@@ -333,6 +334,8 @@ public class Enemy : MonoBehaviour
     {
         float attackDuration = 2.5f;
         ani.Play(ANI_ATTACK_READY);
+        // The run clip is no longer playing, so DoAttack's SetAnimation plays it again.
+        aniState = ANIMATION.NONE;
         // The bullet is fired by name through Invoke after the wind-up delay, so renaming DoAttack
         // breaks the attack silently.
         Invoke("DoAttack", attackDuration);
@@ -343,6 +346,7 @@ public class Enemy : MonoBehaviour
         DebugEx.Log("Enemy Attack");
         Sound.Manager.Play(Sound.Effect.Corki_Bullet);
         SpawnBullet();
+        SetAnimation(ANIMATION.RUN);
     }
 
 

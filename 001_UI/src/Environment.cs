@@ -23,8 +23,8 @@ public class Environment : MonoBehaviour
         if (curDistance < chaseStartDistance)
             return;
 
-        // The y value is multiplied by 0.001 on every update, so repeated calls drive it toward 0.
-        transform.localPosition =  new Vector3(Player.staticTrans.localPosition.x, transform.localPosition.y * 0.001F, Player.staticTrans.localPosition.z);
+        // The y value is kept, so the scenery stays at its own height.
+        transform.localPosition =  new Vector3(Player.staticTrans.localPosition.x, transform.localPosition.y, Player.staticTrans.localPosition.z);
     }
 
     void InitTransform()

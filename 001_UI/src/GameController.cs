@@ -29,6 +29,7 @@ public class GameController : MonoBehaviour
 	public static float staticStartPlayDelay;
 	
 	public bool isIgnoreOutFocusPause = true;
+	private bool isPauseMenuOpen = false;
 	
 	public bool showStory;
 	
@@ -240,9 +241,11 @@ public class GameController : MonoBehaviour
 
 	private void OnApplicationFocus(bool focusStatus)
 	{
+		// Regaining focus resumes play only where no pause menu or death screen holds it.
 		if (focusStatus)
 		{
-			SetPause(false);
+			if (state != STATE.DIE && state != STATE.DEFEAT && !isPauseMenuOpen)
+				SetPause(false);
 		}
 		
 		else if(!isIgnoreOutFocusPause)
@@ -265,11 +268,13 @@ public class GameController : MonoBehaviour
 	
 	public void OnOpenPauseMenu()
 	{
+		isPauseMenuOpen = true;
 		SetPause(true);
 	}
 	
 	public void OnClosePauseMenu()
 	{
+		isPauseMenuOpen = false;
 		SetPause(false);
 	}
 	

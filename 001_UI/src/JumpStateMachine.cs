@@ -62,6 +62,9 @@ public class JumpStateMachine : MonoBehaviour
 			
 	void OnDestroy()
 	{
+		// The current state's EndState takes its handlers off the static events.
+		if ( curState != null )
+			curState.EndState(this);
 		dicState.Clear();
 	}	
 	

@@ -562,7 +562,7 @@ public class MapManager : MonoBehaviour
 		if ( this.listRemoveWaitingRoad.Count >= this.usedRoadRemoveCondition_usedRoadCount )
 		{
 			// 갯수 조건을 충족하였을 경우, 과거에 생성한 도로를 지웁니다.
-			for ( int removeIndex = listRemoveWaitingRoad.Count - aliveUsedRoadCount - 1; removeIndex > 0; removeIndex-- )
+			for ( int removeIndex = listRemoveWaitingRoad.Count - aliveUsedRoadCount - 1; removeIndex >= 0; removeIndex-- )
 			{
 				long roadSeq = listRemoveWaitingRoad[removeIndex];
 				RemoveRoad(roadSeq);
@@ -597,6 +597,14 @@ public class MapManager : MonoBehaviour
 
 		dicCreatedRoad.Clear();
 		listRemoveWaitingRoad.Clear();
+
+		// The new map starts at distance 0, heading forward, with no road before it.
+		this.lastRoadCreatedDistance = 0f;
+		this.lastTimeScaleChangedDistance = 0f;
+		this.lastRoadRot = Vector3.zero;
+		this.scriptLastCreatedRoad = null;
+		this.lastCreatedRoadType = Road.ROAD_TYPE.NONE;
+		this.lastCornerType = Road.ROAD_TYPE.NONE;
 
 		// Road Instance set
 		for ( int i = this.firstFrontRoadStartIndex; i < this.firstFrontRoadStartIndex + this.firstFrontRoadCount; i++ )

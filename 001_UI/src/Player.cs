@@ -1097,6 +1097,9 @@ public class Player : MonoBehaviourBase
             sign = -1f;
         else if (tempX > 0f)
             sign = 1f;
+        // tempX is in world-axis sign; the sweep and the side limit are along rightDir.
+        if (rightDir.x == -1f || rightDir.z == -1f)
+            sign = -sign;
         
         // If a short sweep toward the move direction hits something, the step is undone and side
         // movement stops until the next tilt input.

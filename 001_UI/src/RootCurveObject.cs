@@ -33,8 +33,8 @@ public class RootCurveObject : MonoBehaviour
 		
 		foreach(var item in mModelsMeshFilter)
 		{
+			item.mesh.RecalculateBounds();
 			item.mesh.bounds = new Bounds(Vector3.zero, Vector3.one * 3000);
-			item.mesh.RecalculateBounds();		
 		}		
 	}
 }

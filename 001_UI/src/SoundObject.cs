@@ -12,6 +12,8 @@ public class SoundObject : MonoBehaviour {
 	/// </summary>
 	public void Play () {
 		if (isLoop == false) {
+			// A StopSound still pending from an earlier Play would cut this one short.
+			CancelInvoke("StopSound");
 			Invoke("StopSound", audio.clip.length);
 		}
 		audio.Play();

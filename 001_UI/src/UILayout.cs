@@ -164,9 +164,14 @@ public abstract class UILayout : MonoBehaviourBase
 			return null;
 		}
 
-		// A name starting with '_' gives an empty prefix and maps to plain UIObject.
+		// The prefix table is consulted first; other prefixes map to "UIObject" + prefix, and a
+		// name starting with '_' gives an empty prefix and maps to plain UIObject.
 		string name = "UIObject" + names[0];
-		Type type = Type.GetType(name);
+		Type type;
+		if(_widgetTypes.TryGetValue(names[0], out type) == false)
+		{
+			type = Type.GetType(name);
+		}
 			
 		return type;
 	}

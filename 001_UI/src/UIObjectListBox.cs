@@ -311,13 +311,12 @@ public class UIObjectListBox : UIObject
     }
 
     /// <summary>
-    /// Index of the item whose GameObject is the first child of the Order transform, or -1 if no
-    /// item owns that child.
+    /// Index of the item whose GameObject is the first child of the Order transform that an item
+    /// still owns (a removed item's object stays a child until the end of the frame), or -1.
     /// </summary>
     protected int GetFirstIndex()
     {
-        Transform child = _order.transform.GetChild(0);
-        if (child != null)
+        foreach (Transform child in _order.transform)
         {
             for (int i = 0; i < _items.Count; i++)
             {
@@ -409,8 +408,8 @@ public class UIObjectListBox : UIObject
     }
 
     /// <summary>
-    /// Disposes the item, which destroys its GameObject. The selection is cleared only when it was
-    /// this exact index.
+    /// Disposes the item, which destroys its GameObject. The selection is cleared when it was this
+    /// exact index, and moves down one when it was a later one.
     /// </summary>
     public bool Remove(int index, bool isUpdate)
     {
@@ -430,6 +429,8 @@ public class UIObjectListBox : UIObject
 
         if (_curIndex == index)
             _curIndex = -1;
+        else if (_curIndex > index)
+            _curIndex--;
 
         return true;
     }

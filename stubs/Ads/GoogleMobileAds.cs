@@ -1,4 +1,4 @@
-// Stand-in for the AdMob SDK (GoogleMobileAds.Api): ads load at once and nothing is drawn; showing and hiding print what they do.
+// Stand-in for the AdMob SDK (GoogleMobileAds.Api): ads load at once and nothing is drawn; showing and hiding print what they do, and a shown interstitial is used up.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -75,6 +75,7 @@ namespace GoogleMobileAds.Api
 		public void Show()
 		{
 			Console.WriteLine("Ad: interstitial shown");
+			loaded = false;
 		}
 	}
 }

@@ -44,10 +44,9 @@ namespace Table{
 			data._NameStrTableID = int.Parse(reader.Find(row, "NameStrTableID"));
 			data._DescStrTableID = int.Parse(reader.Find(row, "DescStrTableID"));
 			data._AtlasTableID = int.Parse(reader.Find(row, "AtlasTableID"));
-			// float.Parse uses the current culture, so a decimal comma or point is read per device
-			// locale.
-			data._Duration = float.Parse(reader.Find(row, "Duration"));
-			data._DurationPerEnchant = float.Parse(reader.Find(row, "DurationPerEnchant"));
+			// The table writes a decimal point, whatever the device locale.
+			data._Duration = float.Parse(reader.Find(row, "Duration"), System.Globalization.CultureInfo.InvariantCulture);
+			data._DurationPerEnchant = float.Parse(reader.Find(row, "DurationPerEnchant"), System.Globalization.CultureInfo.InvariantCulture);
 			
 			return data;
 		}

@@ -140,13 +140,13 @@ namespace UI {
 		}
 
 		/// <summary>
-		/// Only refreshes the price labels; the out values are discarded.
+		/// Only refreshes the price labels, with no message box; the out values are discarded.
 		/// </summary>
 		void InitBtnLabel() {
 			int tmp;
-			CalNextStatGoldRequired(EnumStat.StatCoin, out tmp);
-			CalNextStatGoldRequired(EnumStat.StatSpeed, out tmp);
-			CalNextStatGoldRequired(EnumStat.StatTime, out tmp);
+			CalNextStatGoldRequired(EnumStat.StatCoin, out tmp, false);
+			CalNextStatGoldRequired(EnumStat.StatSpeed, out tmp, false);
+			CalNextStatGoldRequired(EnumStat.StatTime, out tmp, false);
 		}
 
 		void OnGoldChanges(int gold) {
@@ -169,7 +169,8 @@ namespace UI {
 		}
 
 		// 다음 스탯을 위해 필요한 골드수 구하기
-		bool CalNextStatGoldRequired(EnumStat stat, out int goldRequired) {
+		// isNotify false: a maxed stat only gets its label, without the message box.
+		bool CalNextStatGoldRequired(EnumStat stat, out int goldRequired, bool isNotify = true) {
 			// 데이터 수치 추가
 			int findValue = _savedData[(int)stat] + 1;
 			UILabel label = null;
@@ -190,11 +191,13 @@ namespace UI {
 			if (findValue > _statTB[(int)stat].Count()) {
 				// 메세지 박스
 				// 이미 모두 구매
-				var date = new MsgBox.Data(
-					Singleton<StringTable>.Instance[2013],
-					Singleton<StringTable>.Instance[1],
-					delegate { });
-				Singleton<UIManager>.Instance.OpenUI(DepthManager.EnumLayer.GamePopup, Target.UIMsgBox, date);
+				if (isNotify) {
+					var date = new MsgBox.Data(
+						Singleton<StringTable>.Instance[2013],
+						Singleton<StringTable>.Instance[1],
+						delegate { });
+					Singleton<UIManager>.Instance.OpenUI(DepthManager.EnumLayer.GamePopup, Target.UIMsgBox, date);
+				}
 
 				goldRequired = 0;
 				if (null != label) {

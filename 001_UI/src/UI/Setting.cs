@@ -83,12 +83,14 @@ namespace UI
 
         private void OnCancel()
         {
+            // Puts the open-time language back; OnChange stores it again.
+            _popList.value = PlayerManager.Language.Korean == _curSetLanguage ? _korean : _english;
             UIManager.Instance.OpenUI(DepthManager.EnumLayer.View, Target.GameMenu, null);
         }
         private void OnApply()
         {
-            // OnChange has already written the new language to PlayerManager; Apply only asks to
-            // restart when it differs from the open-time value.
+            // OnChange has already written the new language to PlayerManager (Cancel puts the
+            // open-time one back); Apply only asks to restart when it differs from the open-time value.
             if(_curSetLanguage != PlayerManager.Instance._CurLanguage)
             {
                 MsgBox.Data data = new MsgBox.Data(StringTable.Instance[29], string.Empty, OnReboot);

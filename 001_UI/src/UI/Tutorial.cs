@@ -72,8 +72,8 @@ namespace UI
 
             // Tween group 0 is the close animation; Close runs once it finishes.
             _player.tweenGroup = 0;
-            // Close removes this handler again, so repeated taps do not pile up extra closes.
-            _player.onFinished.Add(new EventDelegate(Close));
+            // Added only once, and Close removes it again, so repeated taps do not pile up extra closes.
+            EventDelegate.Add(_player.onFinished, Close);
             _player.Play(true);
         }
 
