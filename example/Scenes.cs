@@ -1,4 +1,4 @@
-// The host's scene builders: what Unity's scene files would hold, built from 001_UI/Resources.
+// The host's scene builders: what Unity's scene files would hold, built from Resources.
 using UnityEngine;
 
 public static class Scenes
