@@ -87,7 +87,7 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void TheSoundFlagGatesNamedSoundsAndMutesThemWhileTheBgmFlagGatesEffects()
+	public void TheSoundFlagGatesNamedSoundsAndMutesThemWhileTheEffectFlagGatesEffects()
 	{
 		Game.Start();
 		Sound.Manager.Play(Sound.Name.LobbyBG);
@@ -95,7 +95,7 @@ public class RuleTests
 		Assert.Equal(0f, Copies("LobbyBG").Single(g => g.activeSelf).GetComponent<AudioSource>().volume);
 		Assert.Equal("", Played(() => Sound.Manager.Play(Sound.Name.IngameBG)));
 		Assert.Contains("Sound: play Coin", Played(() => Sound.Manager.Play(Sound.Effect.Coin)));
-		Sound.Manager.EnableBGM(false);
+		Sound.Manager.EnableEffect(false);
 		Assert.Equal("", Played(() => Sound.Manager.Play(Sound.Effect.Coin)));
 	}
 

@@ -29,14 +29,14 @@ namespace Sound {
 		}
 
 		/// <summary> 소리 재생 </summary>
-		/// <param name="bgm"> 사운드 이름 </param>
-		public static void Play(Effect bgm) {
-			// Play(Effect) goes to the BGM path and is gated by the BGM flag, while Play(Name)
-			// uses the sound flag.
+		/// <param name="effect"> 사운드 이름 </param>
+		public static void Play(Effect effect) {
+			// Play(Effect) is gated by the flag that EnableEffect sets, while Play(Name) uses the one
+			// EnableSound sets.
 			if (false == Instance._isEffectOn)
 				return;
 
-			Instance.PlayBGM(bgm.ToString());
+			Instance.PlayEffect(effect.ToString());
 		}
 
 		public static void Play(Name type) {
@@ -53,7 +53,7 @@ namespace Sound {
 		}
 
 		public static void Stop(Effect effect) {
-			Instance.StopBGM(effect.ToString());
+			Instance.StopEffect(effect.ToString());
 		}
 
 		/// <summary> 소리 활성화 </summary>
@@ -62,8 +62,8 @@ namespace Sound {
 			Instance.EnableSoundEx(enable);
 		}
 
-		public static void EnableBGM(bool enable) {
-			Instance.EnableBGMEx(enable);
+		public static void EnableEffect(bool enable) {
+			Instance.EnableEffectEx(enable);
 		}
 
 		/// <summary>
@@ -115,18 +115,18 @@ namespace Sound {
 
 			///< 재생이 완료된 것을 삭제한다.
 			List<SoundObject> newList = new List<SoundObject>();
-			foreach (SoundObject obj2 in listPlaySound) {
-				if (null == obj2)
+			foreach (SoundObject playing in listPlaySound) {
+				if (null == playing)
 					continue;
 				
-				if (obj2.gameObject.activeSelf) {
-					newList.Add(obj2);
+				if (playing.gameObject.activeSelf) {
+					newList.Add(playing);
 				}
 			}
 
 			listPlaySound.Clear();
-			foreach (SoundObject obj2 in newList) {
-				listPlaySound.Add(obj2);
+			foreach (SoundObject playing in newList) {
+				listPlaySound.Add(playing);
 			}
 
 			sound.Play();
@@ -147,12 +147,12 @@ namespace Sound {
 		}
 
 		/// <summary>
-		/// Same volume rule as EnableSoundEx, applied to the BGM lists and the BGM flag.
+		/// Same volume rule as EnableSoundEx, applied to the effect lists and the effect flag.
 		/// </summary>
-		private void EnableBGMEx(bool enable) {
-			foreach (var pair in _playBGM) {
+		private void EnableEffectEx(bool enable) {
+			foreach (var pair in _playEffect) {
 				List<SoundObject> list = null;
-				if (false == _playBGM.TryGetValue(pair.Key, out list))
+				if (false == _playEffect.TryGetValue(pair.Key, out list))
 					continue;
 				
 				foreach (SoundObject obj in list) {
@@ -172,37 +172,37 @@ namespace Sound {
 		}
 
 		/// <summary>
-		/// Mirrors PlaySound step for step but records into the BGM map.
+		/// Mirrors PlaySound step for step but records into the effect map.
 		/// </summary>
-		private void PlayBGM(string name) {
+		private void PlayEffect(string name) {
 			//이름으로 풀을 가져옵니다.
 			if (false == _soundMap.ContainsKey(name))
 				return;
 			
-			GameObject bgm = _soundMap[name].GetGameObject();
-			SoundObject sound = bgm.GetComponent<SoundObject>();
+			GameObject obj = _soundMap[name].GetGameObject();
+			SoundObject sound = obj.GetComponent<SoundObject>();
 			
 			///< 재생 중인 사운드 추가
 			List<SoundObject> listPlaySound = null;
-			if (false == _playBGM.TryGetValue(name, out listPlaySound)) {
-				_playBGM.Add(name, new List<SoundObject>());
-				listPlaySound = _playBGM[name];
+			if (false == _playEffect.TryGetValue(name, out listPlaySound)) {
+				_playEffect.Add(name, new List<SoundObject>());
+				listPlaySound = _playEffect[name];
 			}
 			listPlaySound.Add(sound);
 			
 			///< 재생이 완료된 것을 삭제한다.
 			List<SoundObject> newList = new List<SoundObject>();
-			foreach (SoundObject obj2 in listPlaySound) {
-				if (null == obj2)
+			foreach (SoundObject playing in listPlaySound) {
+				if (null == playing)
 					continue;
 				
-				if (obj2.gameObject.activeSelf)
-					newList.Add(obj2);
+				if (playing.gameObject.activeSelf)
+					newList.Add(playing);
 			}
 			
 			listPlaySound.Clear();
-			foreach (SoundObject obj2 in newList) {
-				listPlaySound.Add(obj2);
+			foreach (SoundObject playing in newList) {
+				listPlaySound.Add(playing);
 			}
 			
 			sound.Play();
@@ -210,21 +210,21 @@ namespace Sound {
 
 		/// <summary> 사운드를 중지합니다. </summary>
 		/// <param name="name"> 사운드 이름 </param>
-		private void StopBGM(string name) {
+		private void StopEffect(string name) {
 			List<SoundObject> sounds = null;
-			if (_playBGM.TryGetValue(name, out sounds)) {
+			if (_playEffect.TryGetValue(name, out sounds)) {
 				foreach (SoundObject sound in sounds) {
 					sound.Stop();
 				}
 				sounds.Clear();
 				//풀에 넣습니다.
-				_playBGM.Remove(name);
+				_playEffect.Remove(name);
 			}
 		}
 		
 		///< 재생 중인 사운드
 		private Dictionary<string, List<SoundObject>> _playSound = new Dictionary<string, List<SoundObject>>();
-		private Dictionary<string, List<SoundObject>> _playBGM = new Dictionary<string, List<SoundObject>>();
+		private Dictionary<string, List<SoundObject>> _playEffect = new Dictionary<string, List<SoundObject>>();
 		private AudioListener _audioListener = null;
 		private bool _isSoundOn = true;
 		private bool _isEffectOn = true;

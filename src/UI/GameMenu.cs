@@ -75,7 +75,7 @@ namespace UI {
 			_dist = transform.Find("Profile/Label_MaxDist").GetComponent<UILabel>();
 
 			// Item
-			UIButton Item = transform.Find("Button_Item").GetComponent<UIButton>();
+			UIButton item = transform.Find("Button_Item").GetComponent<UIButton>();
 			UILabel itemLabel = transform.Find("Button_Item/Label").GetComponent<UILabel>();
 			itemLabel.text = Singleton<StringTable>.Instance[58];
 
@@ -96,7 +96,7 @@ namespace UI {
 			EventDelegate.Add(prev.onClick, OnPrev);
 			EventDelegate.Add(start.onClick, OnStart);
 			EventDelegate.Add(sound.onClick, OnSound);
-			EventDelegate.Add(Item.onClick, OnItem);
+			EventDelegate.Add(item.onClick, OnItem);
 			EventDelegate.Add(setting.onClick, OnSetting);
 
 			// Text only change
@@ -108,8 +108,7 @@ namespace UI {
 			base.Start();
 			// 친구초대 버튼을 한국어 아닐 때 안보이게
 			if (Singleton<PlayerManager>.Instance._CurLanguage != PlayerManager.Language.Korean) {
-				var call = this.transform.Find("Button_Invite");
-				call.gameObject.SetActive(false);
+				this.transform.Find("Button_Invite").gameObject.SetActive(false);
 			}
 			// Keeps the gold label live while this menu exists.
 			Singleton<PlayerManager>.Instance._OnCurGold += OnGoldChanges;
@@ -232,11 +231,11 @@ namespace UI {
 
 			// 초대하지 않았다면
 			if (!Singleton<PlayerManager>.Instance.IsInvited()) {
-				var review = new MsgBox.Data(
+				var invite = new MsgBox.Data(
 					Singleton<StringTable>.Instance[103],
 					Singleton<StringTable>.Instance[1],
 					OnInviteOK);
-				Singleton<UIManager>.Instance.OpenUI(DepthManager.EnumLayer.MsgBox, Target.UIMsgBox, review);
+				Singleton<UIManager>.Instance.OpenUI(DepthManager.EnumLayer.MsgBox, Target.UIMsgBox, invite);
 				// Same pattern as the review: the flag is set when the prompt opens.
 				isInvited = true;
 			}
@@ -256,7 +255,7 @@ namespace UI {
 
 		void OnBgm() {
 			Sound.Manager.Play(Sound.Effect.Button);
-			// The BGM button calls EnableSound and the sound button calls EnableBGM; each label
+			// The BGM button calls EnableSound and the sound button calls EnableEffect; each label
 			// follows its own flag.
 			_isBgmOn = !_isBgmOn;
 			Sound.Manager.EnableSound(_isBgmOn);
@@ -266,7 +265,7 @@ namespace UI {
 		void OnSound() {
 			Sound.Manager.Play(Sound.Effect.Button);
 			_isSoundOn = !_isSoundOn;
-			Sound.Manager.EnableBGM(_isSoundOn);
+			Sound.Manager.EnableEffect(_isSoundOn);
 			SetSoundText();
 		}
 
@@ -323,10 +322,10 @@ namespace UI {
 		/// </summary>
 		public void SetInfo(int id) {
 			Table.CharacterData d = Table.Character.Find(id);
-			Table.AtlasData AtlasData = Singleton<Table.Atlas>.Instance.Find(d._FaceAtlasID);
-			UIAtlas atlas = Atlas.GetAtlas(AtlasData._AtlasName);
+			Table.AtlasData atlasData = Singleton<Table.Atlas>.Instance.Find(d._FaceAtlasID);
+			UIAtlas atlas = Atlas.GetAtlas(atlasData._AtlasName);
 			_pic.atlas = atlas;
-			_pic.spriteName = AtlasData._SpriteName;
+			_pic.spriteName = atlasData._SpriteName;
 			_name.text = Singleton<StringTable>.Instance[d._NameStrID];
 			_gold.text = Singleton<PlayerManager>.Instance.GetGold().ToString();
 			_dist.text = Singleton<PlayerManager>.Instance.GetMaxDist().ToString();
@@ -334,11 +333,11 @@ namespace UI {
 
 		// 보상 지급
 		void GiveReward(int gold) {
-			MsgBox.Data date = new MsgBox.Data(
+			MsgBox.Data data = new MsgBox.Data(
 				Singleton<StringTable>.Instance[2011],
 				Singleton<StringTable>.Instance[1],
 				delegate { });
-			Singleton<UIManager>.Instance.OpenUI(DepthManager.EnumLayer.GamePopup, Target.UIMsgBox, date);
+			Singleton<UIManager>.Instance.OpenUI(DepthManager.EnumLayer.GamePopup, Target.UIMsgBox, data);
 			// The box opens before the gold is added, and the gold listener then refreshes the
 			// label.
 			Singleton<PlayerManager>.Instance.AddGold(gold);
