@@ -18,7 +18,7 @@ public class CharacterData : Singleton<CharacterData>
     /// </summary>
     public void AddSkill(int id)
     {
-        bool test = Singleton<CharacterData>.Instance._itemData.Add(id);
+        Singleton<CharacterData>.Instance._itemData.Add(id);
 
     }
 

@@ -234,9 +234,7 @@ public class GameController : MonoBehaviour
 	
 	private int CalculateScore(int dieCount, int coinNum, int distance)
 	{
-		int ret = 0;
-				
-		return ret;
+		return 0;
 	}
 
 	private void OnApplicationFocus(bool focusStatus)

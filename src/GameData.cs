@@ -137,8 +137,7 @@ public class GameData
 
     public void SetRecommended(bool enable)
     {
-        int value = enable ? 1 : 0;
-        _values[EnumToInt(EnumValue.IsRecommended)] = value;
+        _values[EnumToInt(EnumValue.IsRecommended)] = enable ? 1 : 0;
     }
 
     public bool IsRecommended()
@@ -148,8 +147,7 @@ public class GameData
 
     public void SetInvited(bool enable)
     {
-        int value = enable ? 1 : 0;
-        _values[EnumToInt(EnumValue.IsInvited)] = value;
+        _values[EnumToInt(EnumValue.IsInvited)] = enable ? 1 : 0;
     }
 
     public bool IsInvited()
@@ -159,8 +157,7 @@ public class GameData
 
     public void SetTutorialDone(bool enable)
     {
-        int value = enable ? 1 : 0;
-        _values[EnumToInt(EnumValue.IsTutorialDone)] = value;
+        _values[EnumToInt(EnumValue.IsTutorialDone)] = enable ? 1 : 0;
     }
 
     public bool IsTutorialDone()

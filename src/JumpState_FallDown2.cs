@@ -62,9 +62,6 @@ public class JumpState_FallDown2 : JumpState
 	
 	void DoFallDown()
 	{
-		RaycastHit rayHit = new RaycastHit();
-
-		float offset = (preY-rig.transform.localPosition.y);
 		preY = rig.transform.localPosition.y;
 
 		

@@ -784,8 +784,6 @@ public class MapManager : MonoBehaviour
 			DebugEx.LogError("no road in dicRemovedRoad - StageNum : " + stageNum + ", roadType : " + roadType, false);
 
 			// 1. 도로를 대체할 수 있는 오브젝트를 만든다.
-			Vector3 roadRot = Vector3.zero;
-
 			if (roadPrefabName == string.Empty)
 				return;
 

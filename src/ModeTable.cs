@@ -60,8 +60,6 @@ public class ModeTable : Singleton<ModeTable>  {
 			return null;
 		}
 
-		ModeData result = dicModeData[modeId];
-
-		return result;
+		return dicModeData[modeId];
 	}
 }

@@ -32,7 +32,7 @@ public class Pool {
 	}
 
 	private GameObject Create() {
-		GameObject obj = (GameObject)Object.Instantiate(_prefab);
+		GameObject obj = Object.Instantiate(_prefab);
 		Object.DontDestroyOnLoad(obj);
 		obj.SetActive(false);
 		_objects.Add(obj);

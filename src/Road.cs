@@ -120,7 +120,6 @@ public class Road : RootGameObject {
     {
         Vector3 nowRightDir = -Player.rightDir.normalized;
         Vector3 move = nowRightDir * moveAmount;
-        Vector3 prePos = gameObject.transform.localPosition;
         gameObject.transform.localPosition = gameObject.transform.localPosition + move;
         this.prePos = gameObject.transform.localPosition;
     }

@@ -35,9 +35,7 @@ public abstract class UILayout : MonoBehaviourBase
 		
 		UIObject widget = _widgets[widgetName];
 		
-		T t = widget as T;
-		
-		return t;
+		return widget as T;
 	}
 #endregion
 	

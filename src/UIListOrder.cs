@@ -27,20 +27,19 @@ public class UIListOrder
 	
 	
 	/// <summary>
-	/// minIndex counts placed items and maxIndex stays 0, so items form one row (horizontal) or one
+	/// x counts placed items and y stays 0, so items form one row (horizontal) or one
 	/// column (vertical). With cellWidth 200, the third horizontal item lands at (400, 0, z).
 	/// </summary>
 	private void Reposition (List<UIObjectListItem> items, bool isReverse)
 	{
-		int minIndex = 0;
-		int maxIndex = 0;
+		int x = 0;
+		int y = 0;
 		
 		if(false == isReverse)
 		{		
 			for(int i = 0 ; i < items.Count ; ++i)
 			{
-				UIObjectListItem uiOL = items[i];
-				Transform tr = uiOL.transform;
+				Transform tr = items[i].transform;
 			
 				// Skipped inactive items take no slot.
 				if (NGUITools.GetActive(tr.gameObject) == false && hideInactive)
@@ -49,8 +48,8 @@ public class UIListOrder
 				}
 				
 				float z = tr.localPosition.z;
-				tr.localPosition = (arrangement == UIGrid.Arrangement.Horizontal) ? new Vector3(cellWidth * minIndex, -cellHeight * maxIndex, z) : new Vector3(cellWidth * maxIndex, -cellHeight * minIndex, z);
-				++minIndex;
+				tr.localPosition = (arrangement == UIGrid.Arrangement.Horizontal) ? new Vector3(cellWidth * x, -cellHeight * y, z) : new Vector3(cellWidth * y, -cellHeight * x, z);
+				++x;
 			}
 		}
 		else
@@ -58,8 +57,7 @@ public class UIListOrder
 			// The last item takes slot 0.
 			for(int i = items.Count - 1 ; i >= 0 ; --i)
 			{
-				UIObjectListItem uiOL = items[i];
-				Transform tr = uiOL.transform;
+				Transform tr = items[i].transform;
 			
 				if (NGUITools.GetActive(tr.gameObject) == false && hideInactive)
 				{
@@ -67,8 +65,8 @@ public class UIListOrder
 				}
 				
 				float z = tr.localPosition.z;
-				tr.localPosition = (arrangement == UIGrid.Arrangement.Horizontal) ? new Vector3(cellWidth * minIndex, -cellHeight * maxIndex, z) : new Vector3(cellWidth * maxIndex, -cellHeight * minIndex, z);
-				++minIndex;
+				tr.localPosition = (arrangement == UIGrid.Arrangement.Horizontal) ? new Vector3(cellWidth * x, -cellHeight * y, z) : new Vector3(cellWidth * y, -cellHeight * x, z);
+				++x;
 			}
 		}
 	}

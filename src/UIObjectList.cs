@@ -177,8 +177,7 @@ public class UIObjectList : UIObject
 		{
 			index = count / 2;
 		}
-		UIObjectListItem item = _items[index];
-		return item.transform;
+		return _items[index].transform;
 	}
 
 	private void AddItem(UIObjectListItem item)

@@ -418,7 +418,7 @@ public class UIObjectListBox : UIObject
             return false;
         }
 
-        UIObjectListBox.UIItemData item = _items[index] as UIObjectListBox.UIItemData;
+        UIObjectListBox.UIItemData item = _items[index];
         if (!_items.Remove(item))
             return false;
 
@@ -522,9 +522,9 @@ public class UIObjectListBox : UIObject
         protected override void OnDispose()
         {
             // The GameObject is read before base disposal and destroyed only after it has run.
-            UnityEngine.Object _go = this.Object;
+            UnityEngine.Object go = this.Object;
             base.OnDispose();
-            UnityEngine.Object.Destroy(_go);
+            UnityEngine.Object.Destroy(go);
         }
 
         public override void InitUI()

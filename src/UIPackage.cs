@@ -83,7 +83,6 @@ public abstract class UIPackage : UI.EntityBase
         for (int i = 0; i < this.transform.childCount; ++i)
         {
             Transform child = this.transform.GetChild(i);
-            String namespace_ = this.GetNameSpace();
             // Without an assembly-qualified name, Type.GetType only searches the calling assembly
             // and mscorlib. Children that do not resolve are skipped.
             Type type = Type.GetType(this.GetNameSpace() + child.name);

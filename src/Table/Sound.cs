@@ -37,8 +37,7 @@ namespace Table {
 			// Every row is kept as is, including empty or repeated keys, which the sound manager
 			// then adds to its map.
 			for (int i = 1, max = reader.GetRowCount(); i < max; ++i) {
-				string data = LoadData(ref reader, i);
-				_list.Add(data);
+				_list.Add(LoadData(ref reader, i));
 			}
 			return true;
 		}

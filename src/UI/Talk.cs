@@ -55,9 +55,7 @@ namespace UI
             AddWriterEffect();
 
             // Enter requires a boxed int talk ID; other payloads throw on the cast.
-            int data = (int)o;
-
-            TalkTable.Data[] table = TalkTable.Instance.Find(data);
+            TalkTable.Data[] table = TalkTable.Instance.Find((int)o);
 
             // Find returns null for an unknown ID, which makes this loop throw.
             foreach (TalkTable.Data one in table)
@@ -68,9 +66,7 @@ namespace UI
                 string name = StringTable.Instance[one._NameStrID];
                 string talk = StringTable.Instance[one._TalkStrID];
 
-                Data tupleData = new Data(atlas, spriteName, talk, name);
-
-                _Q.Enqueue(tupleData);
+                _Q.Enqueue(new Data(atlas, spriteName, talk, name));
             }
 
             // An empty queue here starts the game at once and closes the screen.
@@ -123,13 +119,13 @@ namespace UI
             // Reset before setting the text so the new line types from its first character.
             _type.ResetToBeginning();
 
-            Data tupleData = _Q.Dequeue();
-            _bg.atlas = tupleData._Atlas;
-            _bg.spriteName = tupleData._SpriteName;
+            Data line = _Q.Dequeue();
+            _bg.atlas = line._Atlas;
+            _bg.spriteName = line._SpriteName;
 
-            _name.text = tupleData._Name; 
+            _name.text = line._Name; 
 
-            _talk.text = tupleData._Text;
+            _talk.text = line._Text;
         }
 
         /// <summary>

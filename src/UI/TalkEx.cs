@@ -48,9 +48,7 @@ namespace UI
             base.Enter(o);
 
             // Enter requires a boxed int talk ID; other payloads throw on the cast.
-            int data = (int)o;
-
-            TalkTable.Data[] table = TalkTable.Instance.Find(data);
+            TalkTable.Data[] table = TalkTable.Instance.Find((int)o);
 
             // Find returns null for an unknown ID, which makes this loop throw.
             foreach (TalkTable.Data one in table)
@@ -61,9 +59,7 @@ namespace UI
                 string name = StringTable.Instance[one._NameStrID];
                 string talk = StringTable.Instance[one._TalkStrID];
 
-                Data tupleData = new Data(atlas, spriteName, talk, name);
-
-                _Q.Enqueue(tupleData);
+                _Q.Enqueue(new Data(atlas, spriteName, talk, name));
             }
 
             Show();
@@ -93,13 +89,13 @@ namespace UI
                 return;
             }
 
-            Data tupleData = _Q.Dequeue();
-            _bg.atlas = tupleData._Atlas;
-            _bg.spriteName = tupleData._SpriteName;
+            Data line = _Q.Dequeue();
+            _bg.atlas = line._Atlas;
+            _bg.spriteName = line._SpriteName;
 
-            _name.text = tupleData._Name;
+            _name.text = line._Name;
 
-            _talk.text = tupleData._Text;
+            _talk.text = line._Text;
 
             // _OnFinish is static and is reassigned for each line, so only the latest listener is
             // called.

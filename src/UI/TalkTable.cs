@@ -72,7 +72,7 @@ namespace UI
 
         private Data LoadData(ref CSVReader reader, int row)
         {
-            Data ret = new Data()
+            return new Data()
             {
                 _ID = int.Parse(reader.Find(row, "Id")),
                 _AtlasID = int.Parse(reader.Find(row, "AtlasID")),
@@ -80,8 +80,6 @@ namespace UI
                 _TalkStrID = int.Parse(reader.Find(row, "TalkStrID")),
 
             };
-
-            return ret;
         }
     }
 }

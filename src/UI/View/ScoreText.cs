@@ -27,7 +27,7 @@ namespace UI.View
             // Widget names come from the enum names, so the labels must be named Label_Dist and
             // Label_Coin.
             for (EnumText i = 0 ; i < EnumText.Coin + 1 ; i++) {
-				_texts[ConvertEnumToInt(i)] = (UIObjectLabel)this.GetWidget<UIObjectLabel>("Label_" + i.ToString());
+				_texts[ConvertEnumToInt(i)] = this.GetWidget<UIObjectLabel>("Label_" + i.ToString());
             }
         }
 
