@@ -732,16 +732,14 @@ public class Player : MonoBehaviourBase
 
     float ResultInvincibleDuration()
     {
-        float resultInvincibleDuration = invincibleDuration +
+        return invincibleDuration +
             Singleton<PlayerManager>.Instance.GetStatInvincibleTime();
-        return resultInvincibleDuration;
     }
 
     float ResultInvincibleSpeed()
     {
-        float resultInvincibleSpeed = invincibleSpeed +
+        return invincibleSpeed +
             Singleton<PlayerManager>.Instance.GetStatInvincibleSpeed();
-        return resultInvincibleSpeed;
     }
 
     public void DoInvincible()
@@ -971,8 +969,7 @@ public class Player : MonoBehaviourBase
 
             scriptLastEnterRoad = scriptRoad;
 
-            Road.ROAD_TYPE roadType = scriptRoad.GetRoadType();
-            lastEnterRoadType = roadType;
+            lastEnterRoadType = scriptRoad.GetRoadType();
         }
     }
 
@@ -1212,7 +1209,7 @@ public class Player : MonoBehaviourBase
         }
         else if (coinType == Coin.COIN_TYPE.CHEST)
         {
-            int coinValue = 30;
+            int coinValue = Define.CHEST_GOLD_COUNT;
             getGoldSum += coinValue * totalCoinStat;
             skillGoldCount += coinValue;
         }

@@ -34,7 +34,7 @@ public class PlayerSkill_Invincible : PlayerSkill {
 	private float originDuration;
 	
 	public PlayerSkill_Invincible(Player player, SkillData skillData) {
-		this.skillID = 0;
+		this.skillID = (int)SkillData.SKILL_ID.INVINCIBLE;
 		this.player = player;
 		this.skillData = skillData;
 	}

@@ -158,11 +158,11 @@ namespace UI {
 		bool IsGoldEnough(int goldRequired) {
 			// 골드가 필요 골드보다 작다면 리턴
 			if (_curGold < goldRequired) {
-				var date = new MsgBox.Data(
+				var msgBox = new MsgBox.Data(
 					Singleton<StringTable>.Instance[101], 
 					Singleton<StringTable>.Instance[1],
 					delegate { });
-				Singleton<UIManager>.Instance.OpenUI(DepthManager.EnumLayer.GamePopup, Target.UIMsgBox, date);
+				Singleton<UIManager>.Instance.OpenUI(DepthManager.EnumLayer.GamePopup, Target.UIMsgBox, msgBox);
 				return false;
 			}
 			return true;
@@ -192,11 +192,11 @@ namespace UI {
 				// 메세지 박스
 				// 이미 모두 구매
 				if (isNotify) {
-					var date = new MsgBox.Data(
+					var msgBox = new MsgBox.Data(
 						Singleton<StringTable>.Instance[2013],
 						Singleton<StringTable>.Instance[1],
 						delegate { });
-					Singleton<UIManager>.Instance.OpenUI(DepthManager.EnumLayer.GamePopup, Target.UIMsgBox, date);
+					Singleton<UIManager>.Instance.OpenUI(DepthManager.EnumLayer.GamePopup, Target.UIMsgBox, msgBox);
 				}
 
 				goldRequired = 0;
@@ -235,8 +235,7 @@ namespace UI {
 			// The level is raised and saved before the gold is taken; the gold check has already
 			// passed.
 			_savedData[(int)EnumSavedData.SPEED]++;
-			// Index 0 is the speed slot.
-			_values[(int)EnumValue.SPEED].text = _savedData[0].ToString();
+			_values[(int)EnumValue.SPEED].text = _savedData[(int)EnumSavedData.SPEED].ToString();
 			Singleton<PlayerManager>.Instance.SaveStatSpeed(_savedData[(int)EnumSavedData.SPEED]);
 
 			// 골드 감소
