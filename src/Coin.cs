@@ -164,8 +164,8 @@ public class Coin : MonoBehaviour
     public static List<GameObject> CreateChest(Road lastCreatedRoad)
     {
         // 일단 가운데 밑에 고정
-        Road.COIN_POS randPos = Road.COIN_POS.BOTTOM_MIDDLE;
-        var arrPos = lastCreatedRoad.GetGoldSpawnPosition(randPos);
+        Road.COIN_POS coinPos = Road.COIN_POS.BOTTOM_MIDDLE;
+        var arrPos = lastCreatedRoad.GetGoldSpawnPosition(coinPos);
 
         if (arrPos == null)
             return null;

@@ -223,11 +223,9 @@ public class Enemy : MonoBehaviour
 
     void CheckMoveSide()
     {
-        var road = scriptLastEnterRoad;
-
         // The sideways correction is proportional to the remaining offset, so the enemy eases
         // toward the road centre instead of snapping to it.
-        Vector3 diffVec = road.transform.position - transform.position;
+        Vector3 diffVec = scriptLastEnterRoad.transform.position - transform.position;
        
         Vector3 resultPos = Vector3.zero;
   
@@ -398,10 +396,10 @@ public class Enemy : MonoBehaviour
     {
         SetState(STATE.TURN);
         SetActionCoolTime(turnDuration);
-        StartCoroutine(CoRotatePlayer(direction));
+        StartCoroutine(CoRotateEnemy(direction));
     }
 
-    IEnumerator CoRotatePlayer(Define.DIRECTION direction)
+    IEnumerator CoRotateEnemy(Define.DIRECTION direction)
     {
         Vector3 vecResultRot = Vector3.zero;
 
@@ -476,10 +474,10 @@ public class Enemy : MonoBehaviour
         if (parentType != UsedRoadChecker.PARENT_TYPE.ENEMY)
             return;
 
-		Road enterRot = col.gameObject.GetComponent<Road>();
-        if(enterRot != null)
+		Road enterRoad = col.gameObject.GetComponent<Road>();
+        if(enterRoad != null)
         {
-            scriptLastEnterRoad = enterRot;
+            scriptLastEnterRoad = enterRoad;
         }
     }
 

@@ -2,10 +2,7 @@ using UnityEngine;
 
 public class EnemyHitBox : MonoBehaviour {
 
-    /// <summary>
-    /// The first parameter carries the road type despite its name.
-    /// </summary>
-    public delegate void EventRoadEnter(Road.ROAD_TYPE coinType, Collider col);
+    public delegate void EventRoadEnter(Road.ROAD_TYPE roadType, Collider col);
     public static EventRoadEnter onRoadEnter;
 
     #region TRIGGER_ENTER

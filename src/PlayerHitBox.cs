@@ -16,7 +16,7 @@ public class PlayerHitBox : MonoBehaviour {
     public delegate void EventCoinEnter( Coin.COIN_TYPE coinType, Collider col );
     public static EventCoinEnter onCoinEnter;
 
-    public delegate void EventRoadEnter( Road.ROAD_TYPE coinType, Collider col );
+    public delegate void EventRoadEnter( Road.ROAD_TYPE roadType, Collider col );
     public static EventRoadEnter onRoadEnter;
 
     public delegate void EventEnemyBulletEnter( EnemyBullet scriptBullet, Collider col );

@@ -47,10 +47,10 @@ public class UIObjectButtonAnimationBase : UIObjectButtonBase
 			_animation = aniObj.animation;
 		}
 		
-		GameObject pObj = FindGameObject_LoaclName(childs[1]);
-		if(null != pObj)
+		GameObject labelObj = FindGameObject_LoaclName(childs[1]);
+		if(null != labelObj)
 		{
-			_label = pObj.GetComponent<UILabel>();
+			_label = labelObj.GetComponent<UILabel>();
 		}		
 		
 		_boxCollider = Object.GetComponent<BoxCollider>();		

@@ -96,10 +96,10 @@ public class UIObjectListItem : MonoBehaviour
     /// </summary>
     private Type GetWidgetType(string widgetName)
     {
-        String[] temp = widgetName.Split('_');
-        if (1 < temp.Length)
+        String[] names = widgetName.Split('_');
+        if (1 < names.Length)
         {
-            return Type.GetType("UIObject" + temp[0]);
+            return Type.GetType("UIObject" + names[0]);
         }
         return Type.GetType("UI.UIObject" + widgetName);
 

@@ -18,9 +18,9 @@ public class UIObjectSpriteAnimation : UIObjectSprite
         base.InitUI();
 
         _animation = Object.animation;
-        foreach (AnimationState v in _animation)
+        foreach (AnimationState state in _animation)
         {
-            _animationStates.Add(v);
+            _animationStates.Add(state);
         }
     }
 

@@ -54,11 +54,11 @@ namespace UI.View
         /// </summary>
         private void OnBuy(Telegram telegram)
         {
-            int _id = (int)telegram._ExtraInfo;
-            var table = Singleton<Table.Item>.Instance.Find(_id);
+            int id = (int)telegram._ExtraInfo;
+            var item = Singleton<Table.Item>.Instance.Find(id);
 
             // With too little gold only a notice box is shown and the buy confirmation is skipped.
-            if (!IsGoldEnough(table._Price))
+            if (!IsGoldEnough(item._Price))
             {
 				MsgBoxData data = new MsgBoxData(Singleton<StringTable>.Instance[101], Singleton<StringTable>.Instance[1], () => { return; });
 				SendMsgToPopup("SceneUI_Popup_Game", "MsgBox", UI.Message.Type.OpenPopup, data);
@@ -66,11 +66,11 @@ namespace UI.View
             }
 
             // String 100 is a format string taking the item name as its argument.
-            string message = string.Format(Singleton<StringTable>.Instance[100], Singleton<StringTable>.Instance[table._NameStrTableID]);
+            string message = string.Format(Singleton<StringTable>.Instance[100], Singleton<StringTable>.Instance[item._NameStrTableID]);
             string ok = Singleton<StringTable>.Instance[5];
-            string cancle = Singleton<StringTable>.Instance[11];
-            MsgBoxOkCancelData data2 = new MsgBoxOkCancelData(message,ok,cancle, OnOk, () => { return; });
-            SendMsgToPopup("SceneUI_Popup_Game", "MsgBoxOkCancel", Type.OpenPopup, data2);
+            string cancel = Singleton<StringTable>.Instance[11];
+            MsgBoxOkCancelData okCancelData = new MsgBoxOkCancelData(message,ok,cancel, OnOk, () => { return; });
+            SendMsgToPopup("SceneUI_Popup_Game", "MsgBoxOkCancel", Type.OpenPopup, okCancelData);
         }
 
         private bool IsGoldEnough(int itemGold)
@@ -94,11 +94,9 @@ namespace UI.View
         /// </summary>
         private void LoadItemFromTable()
         {
-            var array = Singleton<Table.Item>.Instance.GetItemID();
-            
-            foreach (var val in array)
+            foreach (var id in Singleton<Table.Item>.Instance.GetItemID())
             {
-                _itemList.CreateItem(val);
+                _itemList.CreateItem(id);
             }
             _itemList.CreateItem(-1);
         }
